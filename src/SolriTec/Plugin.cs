@@ -1,9 +1,7 @@
 using BepInEx;
-using BepInEx.Configuration;
 using HarmonyLib;
 using Jotunn.Configs;
 using Jotunn.Entities;
-using Jotunn.Extensions;
 using Jotunn.Managers;
 using Jotunn.Utils;
 using JetBrains.Annotations;
@@ -37,7 +35,8 @@ namespace SolriTec
             AddPrefabItems();
             AddClonedItems();
             AddRecipes();
-            _harmony = Harmony.CreateAndPatchAll(Assembly.GetExecutingAssembly(), PluginGUID);
+            _harmony = new Harmony(PluginGUID);
+            _harmony.PatchAll(Assembly.GetExecutingAssembly());
         }
 
         public static void AddStatusEffects()
