@@ -63,7 +63,7 @@ namespace SolriTec
 
         private void AddPrefabItems() // items from prefabs
         {
-            if ((bool)!BackpackPrefab) // snippet to load prefabs directly
+            if (!BackpackPrefab) // snippet to load prefabs directly
             {
                 Jotunn.Logger.LogWarning($"Failed to load asset from bundle: {BackpackResourceBundle}");
             }
