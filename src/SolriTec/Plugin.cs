@@ -120,11 +120,11 @@ namespace SolriTec
 
         public static void AddRecipes()
         {
-            var lightrecipe = new Jotunn.Configs.RecipeConfig();
-            lightrecipe.Item = "Chain";
-            lightrecipe.CraftingStation = "forge";
-            lightrecipe.MinStationLevel = 6;
-            lightrecipe.Requirements = new RequirementConfig[]
+            var chainrecipe = new Jotunn.Configs.RecipeConfig();
+            chainrecipe.Item = "Chain";
+            chainrecipe.CraftingStation = "forge";
+            chainrecipe.MinStationLevel = 6;
+            chainrecipe.Requirements = new RequirementConfig[]
             {
                 new ()
                 {
@@ -137,8 +137,8 @@ namespace SolriTec
                     Amount = 20
                 }
             };
-            var LiftFChainRecipe = new CustomRecipe(lightrecipe);
-            ItemManager.Instance.AddRecipe(LiftFChainRecipe);
+            var ChainRecipe = new CustomRecipe(chainrecipe);
+            ItemManager.Instance.AddRecipe(ChainRecipe);
             
             var liftbeltrecipe = new Jotunn.Configs.RecipeConfig();
             liftbeltrecipe.Item = "LiftBelt";
